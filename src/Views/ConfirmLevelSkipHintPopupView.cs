@@ -1,0 +1,14 @@
+using OBTARO.Facemania.Controllers;
+using UnityEngine;
+
+namespace OBTARO.Facemania.Views
+{
+    public class ConfirmLevelSkipHintPopupView : ConfirmHintUsePopupView
+    {
+		private void Start ()
+		{
+			// The price is read once in Start, so later price changes don't update the label.
+			SetPrice (SimpleSingleton<GameDataController>.Instance.GetPriceForHint (HintType.SkipLevel));
+		}
+    }
+}

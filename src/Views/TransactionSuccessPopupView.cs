@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace OBTARO.Facemania.Views
+{
+    /// <summary>
+    /// Adds nothing to PopupView; opening, closing and cancel come from the base.
+    /// </summary>
+    public class TransactionSuccessPopupView : PopupView
+    {
+    }
+}
