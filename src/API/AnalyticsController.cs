@@ -1,4 +1,3 @@
-using GraphLogger;
 using UnityEngine;
 
 namespace OBTARO.Facemania.API

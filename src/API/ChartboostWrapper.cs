@@ -3,7 +3,6 @@ namespace OBTARO.Facemania.API
 	using System;
 	using System.Collections;
 	using System.Collections.Generic;
-	using OBTARO.Utils;
 	using OBTARO.Facemania.Controllers;
 
 	public class ChartboostWrapper : SimpleSingleton<ChartboostWrapper>, IAdsWrapperInterface, IStoreWrapperInterface, IBaseInterface

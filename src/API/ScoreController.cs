@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using GraphLogger;
 using OBTARO.Facemania;
 using OBTARO.Facemania.Controllers;
 using Tortavel.Localisation;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using OBTARO.Facemania.Configuration;
 using OBTARO.Facemania;
 using OBTARO.Facemania.Controllers;
 

@@ -4,7 +4,6 @@ using UnityEngine.SocialPlatforms;
 using OBTARO.Facemania.API;
 using OBTARO.Facemania.Controllers;
 using OBTARO.Facemania.Views;
-using OBTARO.Facemania.API.Listeners;
 
 namespace OBTARO.Facemania.Controllers
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BK.Validator;
 
 using OBTARO.Facemania.API;
 using OBTARO.Facemania.Controllers;

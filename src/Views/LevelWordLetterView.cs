@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using BK.Validator;
 
 using OBTARO.Facemania.Controllers;
 

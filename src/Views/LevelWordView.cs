@@ -1,5 +1,4 @@
 using UnityEngine;
-using BK.Validator;
 
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BK.Validator;
 
 using System.Collections;
 
@@ -113,7 +112,7 @@ namespace OBTARO.Facemania.Views.Tutorial
     {
       // Closing an already closed popup costs nothing, so the delayed auto-hide after a manual
       // close is harmless.
-      if (GetCurrentState() == State.CLOSED)
+      if (GetCurrentState() == ViewState.Closed)
         return 0.0F;
 
       return base.Close();
