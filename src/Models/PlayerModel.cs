@@ -247,6 +247,7 @@ namespace OBTARO.Facemania.Models
 
         public void ResetRateMeEventsCounter()
         {
+            _rateMeEvents = 0;
         }
 
         public void RegisterRateMeDate()

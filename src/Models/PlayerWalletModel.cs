@@ -22,6 +22,8 @@ namespace OBTARO.Facemania.Models
 
         public void Reset()
         {
+            _transactions.Clear();
+            UpdateBalance();
         }
 
         public void AddCoins(int amount)

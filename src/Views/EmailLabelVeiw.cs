@@ -11,6 +11,7 @@ namespace OBTARO.Facemania.Views
             if (label != null)
             {
                 string email = label.text;
+                Application.OpenURL("mailto:" + email);
             }
         }
     }

@@ -1,0 +1,11 @@
+namespace OBTARO.Facemania.API
+{
+	public interface IOfferWallWrapperInterface
+	{
+		void Init();
+
+		void ShowOfferWall();
+
+		void UpdateState();
+	}
+}

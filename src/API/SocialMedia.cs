@@ -1,0 +1,9 @@
+namespace OBTARO.Facemania.API
+{
+	public enum SocialMedia
+	{
+		Facebook,
+		Twitter,
+		Email
+	}
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// How the game earns: sold once, or free with coins and ads.
+/// </summary>
+public enum MonetizationType
+{
+	PaidApp,
+	FreeToPlay
+}
