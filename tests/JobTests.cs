@@ -157,6 +157,7 @@ namespace Facemania.Tests
 			Assert.Equal(string.Concat("JUNOPETTIGREW".OrderBy(c => c)), string.Concat(screens[1].All("Key(Clone)/Button/Label").Select(l => l.Text).OrderBy(c => c)));
 			Assert.Contains("no such object: RemoveLetter", rich);
 			Assert.Equal("+1", screens[2].Text("coinsLabel/label"));
+			Assert.Equal(coins - 440 + 1, int.Parse(screens[2].Text("Coins/label")));
 			Assert.Equal(coins - 440 + 1, Balance(rich, 8));
 		}
 

@@ -85,7 +85,7 @@ namespace OBTARO.Facemania.Views
 				QueueFloatingNumber(Mathf.RoundToInt(diff));
 			
 			// Changes of 2 coins or less, and instant updates, jump straight to the value without
-			// tweening.
+			// tweening, and stop a running count so that it can't end on an older value.
 			if(Mathf.Abs(diff) > 2 && gameObject != null && !instant)
 			{
 				// Stops the running count tween so the new one starts from the value currently
@@ -95,6 +95,7 @@ namespace OBTARO.Facemania.Views
 			}
 			else
 			{
+				iTween.Stop(gameObject);
 				UpdateCoinsDisplay(_targetCoins);
 			}
 		}
