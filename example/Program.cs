@@ -23,11 +23,8 @@ public static class Program
 		{
 		}
 
-		// Unity sends OnApplicationQuit when the game quits itself too.
-		if (Host.QuitRequested)
-		{
-			Host.Broadcast("OnApplicationQuit", null);
-		}
+		// Unity sends OnApplicationQuit however the game ends: quit, its own Quit or the end of input.
+		Host.Broadcast("OnApplicationQuit", null);
 	}
 
 	/// <summary>
@@ -124,7 +121,6 @@ public static class Program
 			Show();
 			return true;
 		case "quit":
-			Host.Broadcast("OnApplicationQuit", null);
 			return false;
 		default:
 			Console.WriteLine("unknown command: " + words[0]);

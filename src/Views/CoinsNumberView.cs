@@ -85,7 +85,7 @@ namespace OBTARO.Facemania.Views
 				QueueFloatingNumber(Mathf.RoundToInt(diff));
 			
 			// Changes of 2 coins or less, and instant updates, jump straight to the value without
-			// tweening, and stop a running count so that it can't end on an older value.
+			// tweening.
 			if(Mathf.Abs(diff) > 2 && gameObject != null && !instant)
 			{
 				// Stops the running count tween so the new one starts from the value currently

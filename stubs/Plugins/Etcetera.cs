@@ -30,6 +30,7 @@ public static class EtceteraAndroid
 	/// </summary>
 	public static void cancelAllNotifications()
 	{
+		Debug.Log("Etcetera: notifications cleared");
 	}
 }
 
