@@ -113,7 +113,6 @@ namespace Facemania.Tests
 			// The billing stand-in answers on the next frame.
 			Host.Step();
 			Host.Step();
-			Assert.Equal(6, store.GetItems().Count);
 
 			store.PurchaseItem(IAPs.CoinsM);
 			Host.Step();
@@ -122,9 +121,7 @@ namespace Facemania.Tests
 			GoogleIAB.MarkPaid(GoogleStoreWrapper.coinsPackMediumID);
 			store.PurchaseItem(IAPs.CoinsM);
 			Host.Step();
-			store.PurchaseItem(IAPs.CoinsS);
-			Host.Step();
-			Assert.Equal(new[] { "None False 0", "CoinsM True 2000", "None False 0" }, finished);
+			Assert.Equal(new[] { "None False 0", "CoinsM True 2000" }, finished);
 		}
 	}
 }

@@ -76,6 +76,10 @@ namespace Facemania.Tests
 			Assert.Contains("level number=2, level ID=2, hints used=0, mistakes=1", output);
 			Assert.Null(screens[7].Text("bonusCoinsLabel/label"));
 			Assert.Equal(100 + coins + 5 + int.Parse(screens[7].Text("coinsLabel/label")), int.Parse(screens[7].Text("Coins/label")));
+
+			// The one-line fun fact leaves the coins and buttons in place, the long one moves them down.
+			Assert.Equal(0, screens[5].All("coinsAndNavigationContainer/Continue/Label")[0].Y);
+			Assert.True(screens[7].All("coinsAndNavigationContainer/Continue/Label")[0].Y < 0);
 		}
 
 		/// <summary>
@@ -117,17 +121,26 @@ namespace Facemania.Tests
 		[Fact]
 		public void Job05_TheEnd()
 		{
-			string output = Game.Run("tap Play;wait 5;" + Levels(1, 5) + "show;tap Never;wait 2;" + Levels(6, 10) + "wait 2;show;tap Back;wait 3;tap Play;wait 5;show");
+			string output = Game.Run("tap Facebook;wait 1;tap Play;wait 5;" + Levels(1, 5) + "show;tap Never;wait 2;" + Levels(6, 7)
+				+ Game.Solve("KESTREL").Replace("wait 5;", "wait 5;show;") + Levels(9, 10) + "wait 2;show;tap Back;wait 3;tap Play;wait 5;show");
 			List<Screen> screens = Game.Screens(output);
 
 			// After "never" the rate-me popup does not come back at the tenth level.
 			Assert.NotNull(screens[0].Text("RateMePopupView(Clone)/Text"));
-			Assert.Null(screens[1].Text("RateMePopupView(Clone)/Text"));
-			Assert.Equal("You named every face!", screens[1].Text("GameCompletion(Clone)/Text"));
+			Assert.Null(screens[2].Text("RateMePopupView(Clone)/Text"));
+			Assert.Equal("You named every face!", screens[2].Text("GameCompletion(Clone)/Text"));
 			Assert.Contains("achievement unlocked Facemania_Allfacesguessed", output);
 			Assert.Contains("Flurry: Game completed", output);
-			Assert.Equal("1", screens[2].Text("LevelNumber/label"));
-			Assert.Equal("Full name?", screens[2].Text("Question/label"));
+			Assert.Equal("1", screens[3].Text("LevelNumber/label"));
+			Assert.Equal("Full name?", screens[3].Text("Question/label"));
+
+			// Level 8 has no encyclopedia link: its button is gone.
+			Assert.Equal("Read more", screens[0].Text("Encyclopedia/Label"));
+			Assert.Equal("Dario Kestrel", screens[1].Text("levelTitle"));
+			Assert.Null(screens[1].Text("Encyclopedia/Label"));
+			// Ten levels: the achievement, once, and its post in the background.
+			Assert.Single(Regex.Matches(output, "achievement unlocked Facemania_10levelscleared"));
+			Assert.Single(Regex.Matches(output, "Facebook: posted POST me/feed [{]link=http://studio.example/Facemania/land.php"));
 		}
 
 		[Fact]

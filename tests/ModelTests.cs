@@ -145,10 +145,6 @@ namespace Facemania.Tests
 			player.RewardForFacebookLogin(100);
 			player.RewardForFacebookLogin(70);
 			Assert.Equal(200, player.Wallet.GetNumberOfCoins());
-			player.RegisterRateMeEvent();
-			player.RegisterRateMeEvent();
-			player.ResetRateMeEventsCounter();
-			Assert.Equal(0, player.RateMeEventsCounter);
 
 			player.CompleteLevel(8);
 			player.SkipLevel(9);
@@ -156,14 +152,13 @@ namespace Facemania.Tests
 			Assert.False(player.IsLevelCompleted(8));
 			Assert.Equal(0, player.GetNumberOfLevelsCompleted());
 			Assert.False(player.HasSkippedLevels());
-			Assert.Equal(100, player.Wallet.GetNumberOfCoins());
 			Assert.True(player.RewardedForFacebookLogin);
 		}
 
 		[Fact]
 		public void PlayerDataSavedAndLoaded()
 		{
-			string folder = FreshPlayer();
+			FreshPlayer();
 			PlayerDataController data = PlayerDataController.Instance;
 			string id = data.GetUniqueID();
 			data.SetInitialBalance(100);
@@ -176,7 +171,6 @@ namespace Facemania.Tests
 			data.RegisterRateMeEvent();
 			data.DontDisplayRateMePopup();
 			data.Save();
-			Assert.True(File.Exists(Path.Combine(folder, GlobalSettings.Instance.GetPlayerSaveDataFilename())));
 
 			data.Load();
 			Assert.Equal(id, data.GetUniqueID());

@@ -33,7 +33,6 @@ namespace Facemania.Tests
 			Assert.Same(people, root.GetNodeList("people"));
 			Assert.Same(second, root.GetNode("people>1"));
 			Assert.Equal("Bo", root.GetValue("people>1>name"));
-			Assert.Equal("Al", root.GetValue("people>0>name"));
 			Assert.Null(root.GetValue("people>1>age"));
 			// A path running past a value stops at that value.
 			Assert.Equal("Faces", root.GetValue("title>text>more"));

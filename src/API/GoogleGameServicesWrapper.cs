@@ -9,9 +9,8 @@ namespace OBTARO.Facemania.API
 	/// </summary>
 	public class GoogleGameServicesWrapper : IScoreWrapperInterface
 	{
-		// Numeric achievement and leaderboard ids to the service's ids; none are defined yet.
+		// Numeric achievement ids to the service's ids; none are defined yet.
 		private Dictionary<int, string> _achievementIDs = new Dictionary<int, string>();
-		private Dictionary<int, string> _leaderboardIDs = new Dictionary<int, string>();
 
 		public event Action PlayerLoggedIn;
 
@@ -69,11 +68,6 @@ namespace OBTARO.Facemania.API
 
 		public void SubmitScore(int score, int leaderboardID)
 		{
-			string id;
-			if (IsLoggedIn && _leaderboardIDs.TryGetValue(leaderboardID, out id))
-			{
-				PlayGameServices.submitScore(id, score);
-			}
 		}
 
 		public void DisplayAchievementsList()
@@ -98,11 +92,6 @@ namespace OBTARO.Facemania.API
 		protected void CreateEventListeners()
 		{
 			GPGManager.authenticationSucceededEvent += OnAuthenticationSucceededEvent;
-		}
-
-		protected void RemoveEventListeners()
-		{
-			GPGManager.authenticationSucceededEvent -= OnAuthenticationSucceededEvent;
 		}
 
 		private void OnAuthenticationSucceededEvent()

@@ -13,7 +13,7 @@ namespace OBTARO.Facemania.API
 		void Login();
 
 		/// <summary>
-		/// True only when this call newly unlocked the achievement.
+		/// True when a share should be posted (a new unlock).
 		/// </summary>
 		bool UnlockAchievement(string achievementID);
 

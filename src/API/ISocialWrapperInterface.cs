@@ -27,7 +27,7 @@ namespace OBTARO.Facemania.API
 		void Share(string link, string name, string caption, string description, string pictureURL);
 
 		/// <summary>
-		/// Posts without the sharing events.
+		/// Posts, if the medium can, without the sharing events.
 		/// </summary>
 		void ShareInBackground(string link, string name, string caption, string description, string pictureURL);
 

@@ -7,10 +7,7 @@ public static class EasyTouch
 	public enum SwipeType
 	{
 		None,
-		Left,
-		Right,
-		Up,
-		Down
+		Left
 	}
 
 	public delegate void TouchDownHandler(Gesture gesture);

@@ -7,32 +7,17 @@ using UnityEngine;
 /// </summary>
 public class UIRoot : MonoBehaviour
 {
-	public enum Scaling
-	{
-		PixelPerfect,
-		FixedSize
-	}
-
 	public static List<UIRoot> list = new List<UIRoot>();
 
-	public Scaling scalingStyle = Scaling.PixelPerfect;
 	public int manualHeight = 960;
 	public int minimumHeight = 480;
-	public int maximumHeight = 1536;
 
 	/// <summary>
-	/// manualHeight at a fixed size, else the screen's height kept between the minimum and the maximum.
+	/// The screen's height, at least the minimum.
 	/// </summary>
 	public int activeHeight
 	{
-		get
-		{
-			if (scalingStyle == Scaling.FixedSize)
-			{
-				return manualHeight;
-			}
-			return System.Math.Min(maximumHeight, System.Math.Max(minimumHeight, Screen.height));
-		}
+		get { return System.Math.Max(minimumHeight, Screen.height); }
 	}
 
 	void Awake()

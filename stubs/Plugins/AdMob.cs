@@ -15,19 +15,7 @@ public enum AdMobAdPlacement
 
 public static class AdMobAndroid
 {
-	private static bool _bannerCreated;
 	private static bool _bannerShown;
-
-	/// <summary>
-	/// Whether a banner is on screen (for the host and tests).
-	/// </summary>
-	public static bool BannerShown
-	{
-		get
-		{
-			return _bannerShown;
-		}
-	}
 
 	public static void init(string publisherId)
 	{
@@ -41,7 +29,6 @@ public static class AdMobAndroid
 
 	public static void createBanner(AdMobAndroidAd type, AdMobAdPlacement placement)
 	{
-		_bannerCreated = true;
 		_bannerShown = true;
 		Debug.Log("AdMob: banner " + type + " shown at " + placement);
 	}
@@ -53,7 +40,7 @@ public static class AdMobAndroid
 
 	public static void hideBanner(bool shouldHide)
 	{
-		_bannerShown = _bannerCreated && !shouldHide;
+		_bannerShown = !shouldHide;
 		Debug.Log("AdMob: banner " + (_bannerShown ? "shown" : "hidden"));
 	}
 }

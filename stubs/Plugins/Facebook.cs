@@ -59,12 +59,6 @@ public static class FacebookAndroid
 
 	private static void Post(string what)
 	{
-		if (!_sessionValid)
-		{
-			Debug.Log("Facebook: " + what + " refused, not logged in");
-			PluginCallbacks.Later(delegate { FacebookManager.RaiseRequestFailed("not logged in"); });
-			return;
-		}
 		_posts++;
 		string id = _posts.ToString();
 		Debug.Log("Facebook: posted " + what);
@@ -94,14 +88,6 @@ public class FacebookManager : MonoBehaviour
 		if (requestCompletedEvent != null)
 		{
 			requestCompletedEvent(result);
-		}
-	}
-
-	internal static void RaiseRequestFailed(string error)
-	{
-		if (requestFailedEvent != null)
-		{
-			requestFailedEvent(error);
 		}
 	}
 }

@@ -43,21 +43,11 @@ public static class PlayGameServices
 
 	public static void unlockAchievement(string achievementId)
 	{
-		if (!_signedIn)
-		{
-			Debug.Log("Games services: achievement " + achievementId + " not unlocked, not signed in");
-			return;
-		}
 		if (!isAchievementUnlocked(achievementId))
 		{
 			File.AppendAllLines(UnlockedPath(), new string[] { achievementId });
 			Debug.Log("Games services: achievement unlocked " + achievementId);
 		}
-	}
-
-	public static void submitScore(string leaderboardId, long score)
-	{
-		Debug.Log("Games services: score " + score + " submitted to " + leaderboardId);
 	}
 
 	public static void showAchievements()

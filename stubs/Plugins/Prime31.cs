@@ -20,11 +20,5 @@ namespace Prime31
 	/// </summary>
 	public class P31Error
 	{
-		public string message;
-
-		public override string ToString()
-		{
-			return message;
-		}
 	}
 }

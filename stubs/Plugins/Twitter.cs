@@ -34,12 +34,6 @@ public static class TwitterAndroid
 {
 	public static void postStatusUpdate(string status, byte[] image)
 	{
-		if (!TwitterCombo.isLoggedIn())
-		{
-			Debug.Log("Twitter: tweet refused, not logged in");
-			PluginCallbacks.Later(delegate { TwitterManager.RaiseRequestDidFail("not logged in"); });
-			return;
-		}
 		Debug.Log("Twitter: tweet \"" + status + "\"" + (image != null ? " with an image of " + image.Length + " bytes" : string.Empty));
 		PluginCallbacks.Later(delegate { TwitterManager.RaiseRequestDidFinish(status); });
 	}
@@ -58,14 +52,6 @@ public class TwitterManager : MonoBehaviour
 		if (loginSucceededEvent != null)
 		{
 			loginSucceededEvent(username);
-		}
-	}
-
-	internal static void RaiseRequestDidFail(string error)
-	{
-		if (requestDidFailEvent != null)
-		{
-			requestDidFailEvent(error);
 		}
 	}
 

@@ -16,13 +16,11 @@ namespace UnityEngine
 	public enum NetworkReachability
 	{
 		NotReachable,
-		ReachableViaCarrierDataNetwork,
 		ReachableViaLocalAreaNetwork
 	}
 
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27
 	}
 
@@ -145,14 +143,6 @@ namespace UnityEngine
 		public static float deltaTime
 		{
 			get { return Host.FrameStep; }
-		}
-
-		/// <summary>
-		/// Game time at the start of this frame.
-		/// </summary>
-		public static float time
-		{
-			get { return (float)Host.time; }
 		}
 	}
 

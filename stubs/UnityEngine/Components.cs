@@ -260,14 +260,6 @@ namespace UnityEngine
 		{
 			return children[index];
 		}
-
-		/// <summary>
-		/// The direct child with that name, or null.
-		/// </summary>
-		public Transform Find(string name)
-		{
-			return children.Find(child => child.name == name);
-		}
 	}
 
 	/// <summary>
@@ -324,11 +316,6 @@ namespace UnityEngine
 				}
 				return _material;
 			}
-			set
-			{
-				_material = value;
-				_ownMaterial = true;
-			}
 		}
 	}
 
@@ -346,13 +333,6 @@ namespace UnityEngine
 
 	public class Shader : Object
 	{
-		/// <summary>
-		/// A shader of that name (every name is found here).
-		/// </summary>
-		public static Shader Find(string name)
-		{
-			return new Shader { name = name };
-		}
 	}
 
 	public class AudioClip : Object

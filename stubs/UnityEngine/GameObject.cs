@@ -13,10 +13,6 @@ namespace UnityEngine
 		internal bool selfActive = true;
 		internal bool keepOnLoad;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;

@@ -122,28 +122,6 @@ namespace UnityEngine
 			keys.Clear();
 		}
 
-		/// <summary>
-		/// Destroys every object at once, kept ones too, and drops pending destroys, loads and keys.
-		/// </summary>
-		public static void Reset()
-		{
-			foreach (GameObject go in objects.ToArray())
-			{
-				if (go.transform.parent == null)
-				{
-					Kill(go);
-				}
-			}
-			coroutines.Clear();
-			destroyQueue.Clear();
-			keys.Clear();
-			_pressed.Clear();
-			sceneToLoad = null;
-			loading = null;
-			LoadedScene = null;
-			QuitRequested = false;
-		}
-
 		private static List<Component> LiveComponents()
 		{
 			var live = new List<Component>();

@@ -83,12 +83,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original)
 		{
 			GameObject root = original as GameObject ?? (original as Component)?.gameObject;
-			if (root == null)
-			{
-				Object copy = (Object)original.MemberwiseClone();
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
 			var map = new Dictionary<Object, Object>();
 			GameObject clone = CloneTree(root, map);
 			foreach (KeyValuePair<Object, Object> pair in map)
@@ -289,11 +283,5 @@ namespace UnityEngine
 	/// </summary>
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject
-		{
-			T instance = (T)Activator.CreateInstance(typeof(T), true);
-			ApplyDefaults(instance);
-			return instance;
-		}
 	}
 }

@@ -25,8 +25,8 @@ namespace OBTARO.Facemania.Views.Effects
 
 		public void Init(UITexture texture, Camera camera, GameObject plane)
 		{
-			// The grid fills the container's unit square around its origin, so the container is
-			// placed and scaled over the image.
+			// The grid fills the container's unit square around its origin; the scene places and
+			// scales the container over the image.
 			float tileSize = 1f / tilesPerSide;
 			for (int x = 0; x < tilesPerSide; x++)
 			{

@@ -17,7 +17,7 @@ namespace Tortavel.Utils.UserInterface
 			Reposition();
 		}
 
-		public void Reposition()
+		private void Reposition()
 		{
 			int count = 0;
 			for (int i = 0; i < transform.childCount; i++)
