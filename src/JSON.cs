@@ -101,7 +101,7 @@ public class JSON : MonoBehaviour
 				else if (c=="]"[0] || c=="}"[0])
 				{	
 					
-					if (endquote==true || s!=null)
+					if (endquote==true || s!=string.Empty)
 					{
 						if (expect_array_value)
 						{
@@ -140,7 +140,7 @@ public class JSON : MonoBehaviour
 				}
 				else if (c==","[0])
 				{
-					if (endquote==true || s!=null)
+					if (endquote==true || s!=string.Empty)
 					{
 						if (expect_array_value)
 						{
@@ -155,14 +155,14 @@ public class JSON : MonoBehaviour
 						s=string.Empty;
 					}
 				}
-				else 
+				else if (!char.IsWhiteSpace(c))
 				{
 					s+=c;
 				}
 			}
 		}
 		
-		if (endquote==true || s!=null ) 
+		if (endquote==true || s!=string.Empty ) 
 		{
 			if (expect_array_value)
 			{

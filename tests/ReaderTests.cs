@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Linq;
 using Xunit;
 
 namespace Facemania.Tests
@@ -13,6 +14,7 @@ namespace Facemania.Tests
 		{
 			Hashtable root = JSON.ParseJSON("{\"a\":\"1\",\"b\":{\"c\":\"x y\",\"d\":[\"p\",\"q\"]},\"e\":[{\"f\":\"3\"},[\"4\",\"5\"]],\"g\":7}");
 
+			Assert.Equal(4, root.Count);
 			Assert.Equal("1", root["a"]);
 			Assert.Equal("7", root["g"]);
 			Hashtable b = Assert.IsType<Hashtable>(root["b"]);
@@ -20,7 +22,15 @@ namespace Facemania.Tests
 			Assert.Equal(new ArrayList { "p", "q" }, Assert.IsType<ArrayList>(b["d"]));
 			ArrayList e = Assert.IsType<ArrayList>(root["e"]);
 			Assert.Equal("3", Assert.IsType<Hashtable>(e[0])["f"]);
-			Assert.Contains(e.ToArray(), item => item is ArrayList inner && inner.Count == 2 && (string)inner[0] == "4" && (string)inner[1] == "5");
+			Assert.Equal(2, e.Count);
+			Assert.Equal(new ArrayList { "4", "5" }, Assert.IsType<ArrayList>(e[1]));
+
+			// Blanks between tokens are not part of keys or values; an empty array stays empty.
+			root = JSON.ParseJSON("{ \"k\" : \"v\",\n \"n\": 2 , \"l\" : [ ] }");
+			Assert.Equal(new[] { "k", "l", "n" }, root.Keys.Cast<string>().OrderBy(k => k));
+			Assert.Equal("v", root["k"]);
+			Assert.Empty(Assert.IsType<ArrayList>(root["l"]));
+			Assert.Equal("2", root["n"]);
 		}
 
 		[Fact]
