@@ -58,7 +58,7 @@ namespace Facemania.Tests
 			for (int level = 1; level <= 7; level++)
 			{
 				shown.Add(ads.ShowInterstitial());
-				PlayerDataController.Instance.SkipLevel(level);
+				PlayerDataController.Instance.CompleteLevel(level);
 			}
 			Assert.Equal(new[] { true, false, false, true, false, false, true }, shown);
 			// The stand-in loads no ad, and the game hears the ad closed each time.

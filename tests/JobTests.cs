@@ -162,7 +162,8 @@ namespace Facemania.Tests
 
 			// With the coins of six levels: every wrong letter of the seventh removed, then a skip.
 			string rich = Game.Run("tap Facebook;wait 1;tap Play;wait 5;" + Levels(1, 5) + "tap Later;wait 2;" + Levels(6, 6) + "show;"
-				+ string.Concat(Enumerable.Repeat("tap RemoveLetter;wait 1;tap OK;wait 1;", 4)) + "show;tap RemoveLetter;tap SkipLevel;wait 1;tap OK;wait 5;show;tap Continue;wait 2;key K;key E;key S;key T;key R;key E;key L;wait 1");
+				+ string.Concat(Enumerable.Repeat("tap RemoveLetter;wait 1;tap OK;wait 1;", 4)) + "show;tap RemoveLetter;tap SkipLevel;wait 1;tap OK;wait 5;show;tap Continue;wait 2;key K;key E;key S;key T;key R;key E;key L;wait 5;tap Continue;wait 2;"
+				+ Levels(9, 10) + "tap Later;wait 2;show");
 			screens = Game.Screens(rich);
 			int coins = int.Parse(screens[0].Text("Coins/label"));
 			Assert.Equal(17, screens[0].All("Key(Clone)/Button/Label").Count);
@@ -172,6 +173,8 @@ namespace Facemania.Tests
 			Assert.Equal("+1", screens[2].Text("coinsLabel/label"));
 			Assert.Equal(coins - 440 + 1, int.Parse(screens[2].Text("Coins/label")));
 			Assert.Equal(coins - 440 + 1, Balance(rich, 8));
+			// The skipped level comes back after the last one.
+			Assert.Equal("7", screens[3].Text("LevelNumber/label"));
 		}
 
 		[Fact]

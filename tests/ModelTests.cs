@@ -175,8 +175,8 @@ namespace Facemania.Tests
 			data.Load();
 			Assert.Equal(id, data.GetUniqueID());
 			Assert.Equal(220, data.GetNumberOfCoins());
-			Assert.True(data.IsLevelCompleted(2));
-			Assert.Equal(1, data.GetNumberOfLevelsCompleted());
+			Assert.Equal(2, data.GetSkippedLevel());
+			Assert.False(data.IsLevelCompleted(2));
 			Assert.Equal(12.5f, data.GetPausedProgressForLevel(3));
 			Assert.True(data.WasTutorialDisplayed());
 			Assert.True(data.RewardedForFacebookLogin);

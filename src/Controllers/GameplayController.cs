@@ -433,6 +433,7 @@ namespace OBTARO.Facemania.Controllers
 					// CompleteCurrentLevel record the balance after payment.
 					SimpleSingleton<PlayerDataController>.Instance.UseCoins(coinsRequared);
 					_currentLevel.Skip();
+					SimpleSingleton<PlayerDataController>.Instance.SkipLevel(_currentLevelID);
 					
 					CompleteCurrentLevel();
 					break;

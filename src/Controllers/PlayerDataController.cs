@@ -180,11 +180,11 @@ namespace OBTARO.Facemania.Controllers
 		}
 		
 		/// <summary>
-		/// Skipping records the level through the same CompleteLevel path but, unlike CompleteLevel
-		/// above, does not save, unlock achievements or count a rate-me event.
+		/// Queues the level as skipped; unlike CompleteLevel above, this does not save, unlock
+		/// achievements or count a rate-me event.
 		/// </summary>
 		public void SkipLevel(int levelID) {
-			_playerModel.CompleteLevel(levelID);
+			_playerModel.SkipLevel(levelID);
 		}
 		
 		public bool HasSkippedLevels() {
