@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using OBTARO.Facemania.Controllers;
 using OBTARO.Facemania.Views;
 using OBTARO.Facemania.Views.Effects;
@@ -9,7 +10,7 @@ using Xunit;
 namespace Facemania.Tests
 {
 	/// <summary>
-	/// The popups' queue in the menu scene, and the level image's effects clearing.
+	/// The popups' queue in the menu scene, the level view, and the level image's effects clearing.
 	/// </summary>
 	public class ViewTests
 	{
@@ -35,6 +36,50 @@ namespace Facemania.Tests
 			failed.CancelButtonClick();
 			Host.Run(1);
 			Assert.Equal(new[] { "started", "open " + quit.name, "open " + failed.name, "close " + quit.name, "ended", "close " + failed.name }, seen);
+		}
+
+		[Fact]
+		public void LevelViewLaysOutWordsShakesOneHintAndFreesItsImages()
+		{
+			Program.Start(ModelTests.FreshPlayer());
+			Program.Execute("tap Play");
+			Host.Run(5);
+			GameScreenController screen = (GameScreenController)UnityEngine.Object.FindObjectsOfType(typeof(GameScreenController))[0];
+			LevelView level = (LevelView)UnityEngine.Object.FindObjectsOfType(typeof(LevelView))[0];
+
+			// Rows are centred on the words' own lines: a line filled to its end, or by one
+			// 12-letter word, adds no empty line.
+			List<float> rows = new List<float>();
+			foreach (string[] words in new[] { new[] { "ABCDE", "FGHIJK" }, new[] { "ABCDEFGHIJKL", "AB" } })
+			{
+				LevelWordView view = (LevelWordView)UnityEngine.Object.Instantiate(screen.levelViewPrefab.wordView);
+				view.SetNumberOfLetters(words);
+				rows.Add(view.GetComponentsInChildren<LevelWordLetterView>()[0].transform.localPosition.y);
+				rows.Add(view.GetComponentsInChildren<LevelWordLetterView>()[words[0].Length + words[1].Length - 1].transform.localPosition.y);
+			}
+			Assert.Equal(new[] { 0f, 0f, 31f, -31f }, rows);
+
+			// A single hint button shakes every ten seconds, and play goes on.
+			Texture image = level.Image;
+			Texture decoded = level.imageView.effectPlane.renderer.material.mainTexture;
+			LevelHintButtonView[] buttons = level.hintButtons;
+			level.hintButtons = new[] { buttons[0] };
+			Task frames = Task.Run(() => Host.Run(25));
+			bool ended = frames.Wait(TimeSpan.FromSeconds(30));
+			// All the buttons back end a shake that would not, before the next test runs.
+			level.hintButtons = buttons;
+			frames.Wait();
+			Assert.True(ended, "the hint shake did not end");
+
+			// The level's textures go with it.
+			foreach (char letter in "ADAQUILL")
+			{
+				Program.Execute("key " + letter);
+			}
+			Host.Run(5);
+			Program.Execute("tap Continue");
+			Host.Run(3);
+			Assert.True(image == null && decoded == null);
 		}
 
 		[Fact]

@@ -31,6 +31,9 @@ namespace OBTARO.Facemania.Views
 
 		private ILevelEffect _effect;
 		
+		// Made in LoadImage; the view destroys them with itself.
+		private Texture2D _decompressedTexture;
+		private RenderTexture _renderTexture;
 
 
 		public Texture Image
@@ -82,6 +85,8 @@ namespace OBTARO.Facemania.Views
 	        drt.name = "Dynamic Texture " + imageName + " " + UnityEngine.Random.Range(0,100);
 			
 			effectCamera.targetTexture = drt;
+			_decompressedTexture = decompressedTexture;
+			_renderTexture = drt;
 			
 			effectPlane.renderer.material.mainTexture = decompressedTexture;
 			
@@ -102,6 +107,12 @@ namespace OBTARO.Facemania.Views
 			
 			effectCamera.orthographicSize = _cameraScale*_globalScale;
 			
+		}
+		
+		private void OnDestroy()
+		{
+			Destroy(_decompressedTexture);
+			Destroy(_renderTexture);
 		}
 		
 		public void UpdateLevelImageDistortion(float percents)

@@ -70,8 +70,8 @@ namespace OBTARO.Facemania.Views
 		}
 		
 		/// <summary>
-		/// Every 10s a random hint icon shakes, never the same one twice in a row. With a single
-		/// button this loop never ends, and with none the index fails.
+		/// Every 10s a random hint icon shakes, never the same one twice in a row unless it is the
+		/// only button. With none the index fails.
 		/// </summary>
 		private void Update()
 		{
@@ -83,7 +83,7 @@ namespace OBTARO.Facemania.Views
 				{
 					hintButton = hintButtons[Random.Range(0, hintButtons.Length)];
 				}
-				while(hintButton == _previouslyShakedHintButton);
+				while(hintButton == _previouslyShakedHintButton && hintButtons.Length > 1);
 				hintButton.ShakeIcon();
 				_previouslyShakedHintButton = hintButton;
 				

@@ -240,8 +240,8 @@ namespace OBTARO.Facemania.Views
 
 			foreach (ButtonsGroup word in words)
 			{
-				// check if there is space for the word on the current line
-				if ((word.Buttons.Count + 1) > availableSpaceForLetters)
+				// check if there is space for the word and its gap on a line that already has a word
+				if ((availableSpaceForLetters != maxPerLine) && (word.Buttons.Count + 1) > availableSpaceForLetters)
 				{
 					letterLine = new ButtonsGroup();
 					sortedLetters.Add(letterLine);
@@ -278,6 +278,9 @@ namespace OBTARO.Facemania.Views
 				word.Clear();
 			}
 			words.Clear();
+			// A last word that filled its line leaves an empty line behind.
+			if (letterLine.Buttons.Count == 0)
+				sortedLetters.Remove(letterLine);
 
 			// reposition
 			int yCounter = 0;
