@@ -47,7 +47,7 @@ namespace Facemania.Tests
 		}
 
 		[Fact]
-		public void InterstitialEveryThirdLevelUntilAdsRemoved()
+		public void InterstitialEveryThirdLevelAndBannerUntilAdsRemoved()
 		{
 			ModelTests.FreshPlayer();
 			AdsController ads = new AdsController();
@@ -69,7 +69,10 @@ namespace Facemania.Tests
 			Host.InternetReachable = true;
 			Assert.False(offline);
 
+			ads.ShowSmallBanner(false);
+			Assert.True(ads.IsSmallBannerDisplayed());
 			ads.DisableAds();
+			Assert.False(ads.IsSmallBannerDisplayed());
 			Assert.False(ads.ShowInterstitial());
 			Assert.False(ads.ShowBootupAds());
 		}

@@ -5,7 +5,7 @@ namespace OBTARO.Facemania.API
 {
 	/// <summary>
 	/// Android banner ads through the AdMob plugin. Interstitials, bootup ads and more games do
-	/// nothing here, and InterstitialClosed and the SmallBanner events are never raised.
+	/// nothing here, and InterstitialClosed is never raised.
 	/// </summary>
 	public class AdMobWrapper : IAdsWrapperInterface
 	{
@@ -85,12 +85,20 @@ namespace OBTARO.Facemania.API
 				// Passing false shows the banner again.
 				AdMobAndroid.hideBanner(false);
 			}
+			if(SmallBannerDisplayed != null)
+			{
+				SmallBannerDisplayed();
+			}
 		}
 		
 		public void HideSmallBanner()
 		{
 			// Hides without destroying, so the next ShowSmallBanner takes the refresh path.
 			AdMobAndroid.hideBanner(true);
+			if(SmallBannerRemoved != null)
+			{
+				SmallBannerRemoved();
+			}
 		}
 		
 		public void ShowMoreGames() 
