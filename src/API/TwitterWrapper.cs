@@ -117,6 +117,7 @@ namespace OBTARO.Facemania.API {
 
 		private void OnTwitterLoginFailedEvent(string message) {
 			ZedLogger.Log("OnTwitterLoginFailedEvent: "+message);
+			this.SendLoginFailedEvent();
 		}
 		
 		private void OnTwitterLoginSucceededEvent(string message) {
@@ -189,7 +190,7 @@ namespace OBTARO.Facemania.API {
 		
 		private void SendLoginFailedEvent() {
 			if(this.LoginFinished != null) {
-				this.LoginFinished(SocialMedia.Facebook, false);
+				this.LoginFinished(SocialMedia.Twitter, false);
 			}
 		}
 	}
