@@ -86,7 +86,7 @@ namespace OBTARO.Facemania.Controllers
 
     /// <summary>
     /// Runs on destroy regardless of whether Initialize wired anything, so it assumes
-    /// coinsNumberView and popupsManager are still assigned.
+    /// popupsManager is still assigned; a missing coinsNumberView is passed over.
     /// </summary>
     private void RemoveEventListeners()
     {
@@ -94,7 +94,8 @@ namespace OBTARO.Facemania.Controllers
       SimpleSingleton<APIManager>.Instance.Store.PurchaseProcessStarted -= PurchaseProcessStarted;
       SimpleSingleton<APIManager>.Instance.Store.PurchaseProcessFinished -= PurchaseProcessFinished;
 
-      coinsNumberView.ButtonClick -= HandleCoinsNumberViewButtonClick;
+      if (coinsNumberView != null)
+        coinsNumberView.ButtonClick -= HandleCoinsNumberViewButtonClick;
 
       SimpleSingleton<PlayerDataController>.Instance.UpdateCoins -= HandlePlayerDataControllerUpdateCoins;
 

@@ -63,6 +63,8 @@ namespace OBTARO.Facemania.Controllers
 			_lastLevelID = 0;
 			_lastLevelNumber = 0;
 			
+			// The ads service outlives the scene, so a wait for an interstitial ends here.
+			SimpleSingleton<APIManager>.Instance.Ads.InterstitialClosed -= HandleInterstitialClosed;
 			SaveLevelState();
 		}
 		

@@ -96,7 +96,7 @@ namespace OBTARO.Facemania.Views
 			}
 			
 			//clean title info if we have 640x480 resolution
-			if(UIRoot.list[0].activeHeight <= 960){
+			if(levelTitleInfo != null && UIRoot.list[0].activeHeight <= 960){
 				levelTitleInfo.text = string.Empty;
 			}
 		}

@@ -13,6 +13,7 @@ namespace OBTARO.Facemania.Views
     /// </summary>
     public void RemoveDebugButton()
     {
+      NGUITools.SetActive(debugButton, false);
       Destroy(debugButton);
       buttonsTable.Reposition();
     }

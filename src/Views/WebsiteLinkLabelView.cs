@@ -11,7 +11,7 @@ namespace OBTARO.Facemania.Views
             {
                 string url = label.text;
 
-                if (!url.Contains("http://") && !url.Contains("https://"))
+                if (!url.StartsWith("http://", System.StringComparison.OrdinalIgnoreCase) && !url.StartsWith("https://", System.StringComparison.OrdinalIgnoreCase))
                 {
                     url = "http://" + url;
                 }
