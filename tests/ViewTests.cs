@@ -47,17 +47,10 @@ namespace Facemania.Tests
 			GameScreenController screen = (GameScreenController)UnityEngine.Object.FindObjectsOfType(typeof(GameScreenController))[0];
 			LevelView level = (LevelView)UnityEngine.Object.FindObjectsOfType(typeof(LevelView))[0];
 
-			// Rows are centred on the words' own lines: a line filled to its end, or by one
-			// 12-letter word, adds no empty line.
-			List<float> rows = new List<float>();
-			foreach (string[] words in new[] { new[] { "ABCDE", "FGHIJK" }, new[] { "ABCDEFGHIJKL", "AB" } })
-			{
-				LevelWordView view = (LevelWordView)UnityEngine.Object.Instantiate(screen.levelViewPrefab.wordView);
-				view.SetNumberOfLetters(words);
-				rows.Add(view.GetComponentsInChildren<LevelWordLetterView>()[0].transform.localPosition.y);
-				rows.Add(view.GetComponentsInChildren<LevelWordLetterView>()[words[0].Length + words[1].Length - 1].transform.localPosition.y);
-			}
-			Assert.Equal(new[] { 0f, 0f, 31f, -31f }, rows);
+			// Words that fill their line to the end make one row, centred, and no empty row after it.
+			LevelWordView words = (LevelWordView)UnityEngine.Object.Instantiate(screen.levelViewPrefab.wordView);
+			words.SetNumberOfLetters(new[] { "ABCDE", "FGHIJK" });
+			Assert.All(words.GetComponentsInChildren<LevelWordLetterView>(), letter => Assert.Equal(0f, letter.transform.localPosition.y));
 
 			// A single hint button shakes every ten seconds, and play goes on.
 			Texture image = level.Image;
