@@ -74,8 +74,8 @@ namespace OBTARO.Facemania.API
 		
 		public void ShowInterstitial()
 		{
-			int forceContent = _manager.ContentRequest(placementID, true);
-			if (forceContent == 0)
+			int requestId = _manager.ContentRequest(placementID, true);
+			if (requestId == 0)
 			{
 				// playhaven network is not reachable
 				ZedLogger.Log("Network is not reachable, so skipping PlayHaven interstitials");

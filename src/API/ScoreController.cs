@@ -14,17 +14,17 @@ namespace OBTARO.Facemania.API
 		public event Action<int> DisplayAchievementUnlockedNotification;
 		public event Action PlayerLoggedIn;
 
-		private IScoreWrapperInterface _gameCenter = null;
+		private IScoreWrapperInterface _wrapper = null;
 
 		public ScoreController()
 		{
 			if (SimpleSingleton<GlobalSettings>.Instance.APIsEnabled)
 			{
-				_gameCenter = new GoogleGameServicesWrapper();
+				_wrapper = new GoogleGameServicesWrapper();
 			}
 			else
 			{
-				_gameCenter = new GenericScoreWrapper();
+				_wrapper = new GenericScoreWrapper();
 			}
 			
 			Init();
@@ -93,9 +93,9 @@ namespace OBTARO.Facemania.API
 				if (result)
 				{
 					string description = SimpleSingleton<LocalizationManager>.Instance.Get("SHARE_ACHIEVEMENT", LocalizationPages.GameScreen);
-					string doc = "http://studio.example/Facemania/land.php";
+					string link = "http://studio.example/Facemania/land.php";
 					string pic = "http://studio.example/Facemania/facemania.png";
-					SimpleSingleton<APIManager>.Instance.Social.ShareInBackground(doc, "Facemania", "Facemania", description, pic, SocialMedia.Facebook);
+					SimpleSingleton<APIManager>.Instance.Social.ShareInBackground(link, "Facemania", "Facemania", description, pic, SocialMedia.Facebook);
 				}
 			}
 		}
@@ -174,7 +174,7 @@ namespace OBTARO.Facemania.API
 		{
 			get
 			{
-				return _gameCenter;
+				return _wrapper;
 			}
 		}
 	}

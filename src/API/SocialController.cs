@@ -157,9 +157,9 @@ namespace OBTARO.Facemania.API
 		{
 			// Posts only on every Nth level of the ads counter; with an interval of 3, counters 3,
 			// 6 and 9 post. An interval of zero makes the modulo throw.
-			bool shouldShow = (SimpleSingleton<PlayerDataController>.Instance.GetAdsLevelCounter() % SimpleSingleton<GlobalSettings>.Instance.GetFacebookProgressPostLevelsInterval() == 0);
+			bool shouldPost = (SimpleSingleton<PlayerDataController>.Instance.GetAdsLevelCounter() % SimpleSingleton<GlobalSettings>.Instance.GetFacebookProgressPostLevelsInterval() == 0);
 			
-			if (shouldShow)
+			if (shouldPost)
 			{
 				ISocialWrapperInterface wrapper = WrapperForMedia(media);
 				

@@ -119,14 +119,14 @@ namespace OBTARO.Facemania.Controllers
 		
 		private void StartFirstLevel()
 		{
-			int lastLevelCompleted = SimpleSingleton<PlayerDataController>.Instance.GetNumberOfLevelsCompleted();
+			int levelsCompleted = SimpleSingleton<PlayerDataController>.Instance.GetNumberOfLevelsCompleted();
 			int firstLevelId = 1;
 			
-			if (lastLevelCompleted > 0)
+			if (levelsCompleted > 0)
 			{
 				// The completed count is used as an index, so with 3 levels done, index 3 gives
 				// the next unplayed level, provided the index is zero-based.
-				firstLevelId = SimpleSingleton<GameDataController>.Instance.GetLevelIDForLevelWithIndex(lastLevelCompleted);				
+				firstLevelId = SimpleSingleton<GameDataController>.Instance.GetLevelIDForLevelWithIndex(levelsCompleted);				
 			}
 			else
 			{

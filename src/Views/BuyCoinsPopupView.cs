@@ -111,9 +111,9 @@ namespace OBTARO.Facemania.Views
 
 		private void ReducePositionForSprite(Transform t, int size)
 		{
-			Vector3 updatedScale = t.localPosition;
-			updatedScale.y -= size;
-			t.localPosition = updatedScale;
+			Vector3 updatedPosition = t.localPosition;
+			updatedPosition.y -= size;
+			t.localPosition = updatedPosition;
 		}
 
 		private void BuyCoinsPack(API.IAPs coinsPackTyp)

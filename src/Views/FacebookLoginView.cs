@@ -25,13 +25,13 @@ namespace OBTARO.Facemania.Views
     /// </summary>
     public void SetLoginState(bool loggedIn, bool alreadyRewarded)
     {
-      Tortavel.Localisation.LocalizeLabel lLabel = buttonLabel.GetComponent<Tortavel.Localisation.LocalizeLabel>();
-      if (lLabel != null)
+      Tortavel.Localisation.LocalizeLabel localizeLabel = buttonLabel.GetComponent<Tortavel.Localisation.LocalizeLabel>();
+      if (localizeLabel != null)
       {
-        lLabel.wordKey = loggedIn ? logoutButtonKey : loginButtonKey;
+        localizeLabel.wordKey = loggedIn ? logoutButtonKey : loginButtonKey;
         // The button text swaps between login and logout keys; if the label has no LocalizeLabel
         // component it is left as is.
-        lLabel.Localize(LocalizationManager.Instance);
+        localizeLabel.Localize(LocalizationManager.Instance);
       }
       
       rewardLabel.text = !loggedIn && !alreadyRewarded ? 

@@ -211,13 +211,13 @@ namespace OBTARO.Facemania.Views
 				}
 				// Only the last path segment is unescaped and then escaped again, so an already
 				// encoded title is not encoded twice; earlier segments are kept as they are.
-				string[] arr = _wikipediaLink.Split('/');
+				string[] segments = _wikipediaLink.Split('/');
 				string encodedURL = string.Empty;
-				for (int i = 0; i < arr.Length; i++) {
-					if( i < arr.Length - 1){
-						encodedURL = encodedURL + arr[i] + "/";
+				for (int i = 0; i < segments.Length; i++) {
+					if( i < segments.Length - 1){
+						encodedURL = encodedURL + segments[i] + "/";
 					} else {
-						encodedURL = encodedURL + WWW.EscapeURL(WWW.UnEscapeURL(arr[i]));
+						encodedURL = encodedURL + WWW.EscapeURL(WWW.UnEscapeURL(segments[i]));
 					}
 				}
 				

@@ -81,16 +81,16 @@ namespace OBTARO.Facemania.Views
 			
 			// The effect camera renders into this render texture, and the UI shows the result in
 			// place of the raw image.
-			RenderTexture drt = new RenderTexture (500, 500, 24);
-	        drt.name = "Dynamic Texture " + imageName + " " + UnityEngine.Random.Range(0,100);
+			RenderTexture renderTexture = new RenderTexture (500, 500, 24);
+	        renderTexture.name = "Dynamic Texture " + imageName + " " + UnityEngine.Random.Range(0,100);
 			
-			effectCamera.targetTexture = drt;
+			effectCamera.targetTexture = renderTexture;
 			_decompressedTexture = decompressedTexture;
-			_renderTexture = drt;
+			_renderTexture = renderTexture;
 			
 			effectPlane.renderer.material.mainTexture = decompressedTexture;
 			
-			image.mainTexture = drt;
+			image.mainTexture = renderTexture;
 			
 			effectCamera.Render();
 			

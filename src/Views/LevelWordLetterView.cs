@@ -189,9 +189,9 @@ namespace OBTARO.Facemania.Views
     {
       if (revealEffectPrefab != null)
       {
-        GameObject explosion = Instantiate(revealEffectPrefab) as GameObject;
-        explosion.transform.parent = this.transform.parent;
-        explosion.transform.position = this.transform.position;
+        GameObject revealEffect = Instantiate(revealEffectPrefab) as GameObject;
+        revealEffect.transform.parent = this.transform.parent;
+        revealEffect.transform.position = this.transform.position;
       }
     }
 

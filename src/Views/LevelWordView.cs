@@ -90,9 +90,9 @@ namespace OBTARO.Facemania.Views
     /// </summary>
     private void OnDestroy()
     {
-      foreach (LevelWordLetterView lwlButton in lettersButtons)
+      foreach (LevelWordLetterView letterButton in lettersButtons)
       {
-        lwlButton.ButtonClick -= HandleLetterButtonButtonClick;
+        letterButton.ButtonClick -= HandleLetterButtonButtonClick;
       }
     }
 
@@ -286,7 +286,7 @@ namespace OBTARO.Facemania.Views
 			int yCounter = 0;
 			int xCounter = 0;
 
-			float lineWidth = 0;
+			float lineWidthOffset = 0;
 			// Centres lines vertically: with 3 lines and 62 px cells the offset is 62, so rows
 			// land at y = 62, 0, -62.
 			float lineHeightOffset = ((sortedLetters.Count - 1) * 0.5f) * cellHeight;
@@ -302,13 +302,13 @@ namespace OBTARO.Facemania.Views
         }
 
         // Horizontal centring counts gap cells too: 5 cells at 62 px span -124..124.
-        lineWidth = ((line.Buttons.Count - 1) * 0.5f) * cellWidth;
+        lineWidthOffset = ((line.Buttons.Count - 1) * 0.5f) * cellWidth;
 
 				foreach (Transform btn in line.Buttons)
 				{
           if (btn != null)
           {
-            btn.localPosition = new Vector3(cellWidth * xCounter - lineWidth, -(cellHeight * yCounter - lineHeightOffset), 0);
+            btn.localPosition = new Vector3(cellWidth * xCounter - lineWidthOffset, -(cellHeight * yCounter - lineHeightOffset), 0);
           }
 					xCounter += 1;
 				}
