@@ -213,8 +213,7 @@ namespace OBTARO.Facemania.Controllers
     /// </summary>
     private void OnProcessingPopupOpen(View popupView)
     {
-      PopupView popup = popupView as PopupView;
-      popup.Opened -= OnProcessingPopupOpen;
+      popupView.Opened -= OnProcessingPopupOpen;
       if (_itemToPurchase != IAPs.None)
       {
         SimpleSingleton<APIManager>.Instance.Store.PurchaseItem(_itemToPurchase);

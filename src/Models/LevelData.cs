@@ -73,7 +73,7 @@ namespace OBTARO.Facemania.Models
         public string GetAnswer()
         {
             SimpleSQLManager databaseManager = SimpleSingleton<DatabaseManager>.Instance.GetDatabaseManager();
-            string localisationId = string.Empty;
+            string answer = string.Empty;
             if(databaseManager != null)
             {
                 List<Question> allQuestions = databaseManager.Query<Question>("SELECT * FROM Questions WHERE id = ?;", singlePlayerQuestionId);
@@ -81,39 +81,39 @@ namespace OBTARO.Facemania.Models
                 {
                     if(allQuestions[0].title == "First name")
                     {
-                        localisationId = GetLevelLocalisationId() + "_FIRST_NAME";
-                        localisationId = LocaliseTitle(localisationId);
+                        answer = GetLevelLocalisationId() + "_FIRST_NAME";
+                        answer = LocaliseTitle(answer);
                     }
                     else if(allQuestions[0].title == "Last name")
                     {
-                        localisationId = GetLevelLocalisationId() + "_LAST_NAME";
-                        localisationId = LocaliseTitle(localisationId);
+                        answer = GetLevelLocalisationId() + "_LAST_NAME";
+                        answer = LocaliseTitle(answer);
                     }
                     else if(allQuestions[0].title == "Middle name")
                     {
-                        localisationId = GetLevelLocalisationId() + "_MIDDLE_NAME";
-                        localisationId = LocaliseTitle(localisationId);
+                        answer = GetLevelLocalisationId() + "_MIDDLE_NAME";
+                        answer = LocaliseTitle(answer);
                     }
                     else if(allQuestions[0].title == "Stage name")
                     {
-                        localisationId = GetLevelLocalisationId() + "_STAGE_NAME";
-                        localisationId = LocaliseTitle(localisationId);
+                        answer = GetLevelLocalisationId() + "_STAGE_NAME";
+                        answer = LocaliseTitle(answer);
                     }
                     else if(allQuestions[0].title == "Band name")
                     {
-                        localisationId = GetLevelLocalisationId() + "_BAND_NAME";
-                        localisationId = LocaliseTitle(localisationId);
+                        answer = GetLevelLocalisationId() + "_BAND_NAME";
+                        answer = LocaliseTitle(answer);
                     }
                     else if(allQuestions[0].title == "Full name")
                     {
-                        string localisationId1 = GetLevelLocalisationId() + "_FIRST_NAME";
-                        string localisationId2 = GetLevelLocalisationId() + "_LAST_NAME";
-                        localisationId = LocaliseTitle(localisationId1) + " " + LocaliseTitle(localisationId2);
+                        string firstNameId = GetLevelLocalisationId() + "_FIRST_NAME";
+                        string lastNameId = GetLevelLocalisationId() + "_LAST_NAME";
+                        answer = LocaliseTitle(firstNameId) + " " + LocaliseTitle(lastNameId);
                     }
                 }
             }
 
-            return localisationId;
+            return answer;
         }
 
         /// <summary>
@@ -122,8 +122,6 @@ namespace OBTARO.Facemania.Models
         /// </summary>
         public string GetTitleInfo()
         {
-            string title = string.Empty;
-
             SimpleSQLManager databaseManager = SimpleSingleton<DatabaseManager>.Instance.GetDatabaseManager();
             if(databaseManager != null)
             {
@@ -134,7 +132,7 @@ namespace OBTARO.Facemania.Models
                 }
             }
 
-            return title;
+            return string.Empty;
         }
 
         /// <summary>
@@ -178,9 +176,9 @@ namespace OBTARO.Facemania.Models
                     }
                     else if(titles[0].title == "Full name")
                     {
-                        string title1 = GetLevelLocalisationId() + "_FIRST_NAME";
-                        string title2 = GetLevelLocalisationId() + "_LAST_NAME";
-                        title = LocaliseTitle(title1) + " " + LocaliseTitle(title2);
+                        string firstNameId = GetLevelLocalisationId() + "_FIRST_NAME";
+                        string lastNameId = GetLevelLocalisationId() + "_LAST_NAME";
+                        title = LocaliseTitle(firstNameId) + " " + LocaliseTitle(lastNameId);
                     }
                 }
             }
@@ -196,10 +194,7 @@ namespace OBTARO.Facemania.Models
         {
             if(useFunFact == 1) 
             {
-                string title = GetLevelLocalisationId() + "_FUN_FACT";
-                title = LocaliseTitle(title);
-
-                return title;
+                return LocaliseTitle(GetLevelLocalisationId() + "_FUN_FACT");
             }
             else 
             {
@@ -215,10 +210,7 @@ namespace OBTARO.Facemania.Models
         {
             if(useWikipedia == 1) 
             {
-                string title = GetLevelLocalisationId() + "_WIKIPEDIA_LINK";
-                title = LocaliseTitle(title);
-                
-                return title;
+                return LocaliseTitle(GetLevelLocalisationId() + "_WIKIPEDIA_LINK");
             } 
             else 
             {

@@ -6,8 +6,7 @@ namespace Tortavel.Utils {
 			Texture2D tex2d;
 			TextAsset textureContainer;
 			
-			var loadedResource = Resources.Load(path, typeof(TextAsset));
-			textureContainer = loadedResource as TextAsset;
+			textureContainer = Resources.Load(path, typeof(TextAsset)) as TextAsset;
 
 			// Width and height are only the starting size, because LoadImage resizes the texture
 			// to the decoded image.
