@@ -7,9 +7,9 @@ using Xunit;
 namespace Facemania.Tests
 {
 	/// <summary>
-	/// The jobs of the start issue, each played through the example program as a player would.
+	/// Each part of the game, played through the example program as a player would.
 	/// </summary>
-	public class JobTests
+	public class PlaythroughTests
 	{
 		static string Levels(int from, int to)
 		{
@@ -17,7 +17,7 @@ namespace Facemania.Tests
 		}
 
 		[Fact]
-		public void Job01_Start()
+		public void Start()
 		{
 			Screen menu = Game.Screens(Game.Run("show"))[0];
 
@@ -29,7 +29,7 @@ namespace Facemania.Tests
 		}
 
 		[Fact]
-		public void Job02_MovingBetweenScreens()
+		public void MovingBetweenScreens()
 		{
 			string output = Game.Run("tap Play;wait 1.9;show;wait 0.3;show;back;wait 3;show;tap Options;wait 3;tap Credits;wait 3;show;"
 				+ "back;wait 3;show;tap Languages;wait 1;show;back;wait 1;show;back;wait 3;show;back;wait 1;show;tap OK");
@@ -47,7 +47,7 @@ namespace Facemania.Tests
 		}
 
 		[Fact]
-		public void Job03_PlayingALevel()
+		public void PlayingALevel()
 		{
 			string output = Game.Run("tap Play;wait 5;show;key A;show;tap 0 letter;show;key A;key D;key A;key Q;key U;key I;key L;key L;wait 1;show;wait 3;show;wait 5;show;"
 				+ "tap Continue;wait 2;key B;key M;key A;key R;wait 1;show;tap 1 letter;tap 2 letter;tap 3 letter;key R;key A;key M;wait 10;show");
@@ -91,7 +91,7 @@ namespace Facemania.Tests
 		}
 
 		[Fact]
-		public void Job04_GoingOn()
+		public void GoingOn()
 		{
 			string output = Game.Run("tap Play;wait 5;" + Levels(1, 1) + string.Concat("BRAM".Select(c => "key " + c + ";"))
 				+ "wait 5;swipe left 100;wait 2;show;swipe left 200;wait 2;show;" + Levels(3, 5) + "show;tap Later;wait 2;show;"
@@ -119,7 +119,7 @@ namespace Facemania.Tests
 		}
 
 		[Fact]
-		public void Job05_TheEnd()
+		public void TheEnd()
 		{
 			string output = Game.Run("tap Facebook;wait 1;tap Play;wait 5;" + Levels(1, 5) + "show;tap Never;wait 2;" + Levels(6, 7)
 				+ Game.Solve("KESTREL").Replace("wait 5;", "wait 5;show;") + Levels(9, 10) + "wait 2;show;tap Back;wait 3;tap Play;wait 5;show");
@@ -144,7 +144,7 @@ namespace Facemania.Tests
 		}
 
 		[Fact]
-		public void Job06_Hints()
+		public void Hints()
 		{
 			string poor = Game.Run("tap Facebook;wait 1;tap Play;wait 5;tap ClearImage;wait 1;show;tap Cancel;wait 1;show;tap ClearImage;wait 1;tap OK;wait 2;show;tap ClearImage;"
 				+ "tap RevealLetter;wait 1;tap OK;wait 1;show;tap SkipLevel;wait 1;tap OK;wait 1;show;tap OK;wait 1;show;tap Cancel;wait 1;tap AskFriend;wait 1;show");
@@ -178,7 +178,7 @@ namespace Facemania.Tests
 		}
 
 		[Fact]
-		public void Job07_Shop()
+		public void Shop()
 		{
 			string output = Game.Run("tap Play;wait 5;tap Coins;wait 1;show;tap Pack3;wait 0.3;show;wait 2;show;tap OK;wait 1;tap Coins;wait 1;tap RemoveAds;wait 2;show");
 			List<Screen> screens = Game.Screens(output);
@@ -195,7 +195,7 @@ namespace Facemania.Tests
 		}
 
 		[Fact]
-		public void Job08_MenuSocial()
+		public void MenuSocial()
 		{
 			string output = Game.Run("tap Facebook;wait 1;show;tap Facebook;wait 1;show;tap Facebook;wait 1;tap MoreGames;wait 1;tap Achievements;wait 1;show;tap Play;wait 5;show");
 			List<Screen> screens = Game.Screens(output);
@@ -213,7 +213,7 @@ namespace Facemania.Tests
 		}
 
 		[Fact]
-		public void Job09_Options()
+		public void Options()
 		{
 			string folder = Game.NewFolder();
 			string output = Game.Run("tap Play;wait 5;" + Levels(1, 1) + "back;wait 3;tap Options;wait 3;show;tap Website;tap Email;tap Languages;wait 1;show;tap Deutsch;wait 1;show;"
@@ -237,7 +237,7 @@ namespace Facemania.Tests
 		}
 
 		[Fact]
-		public void Job10_Credits()
+		public void Credits()
 		{
 			string output = Game.Run("tap Options;wait 3;tap Credits;wait 3;show;wait 1;show;drag TouchArea -100;wait 1;show;wait 60;show");
 			List<int> y = Game.Screens(output).Select(s => s.All("Strip/Title")[0].Y).ToList();
@@ -249,7 +249,7 @@ namespace Facemania.Tests
 		}
 
 		[Fact]
-		public void Job11_Tutorial()
+		public void Tutorial()
 		{
 			string folder = Game.NewFolder();
 			List<Screen> screens = Game.Screens(Game.Run("tap Play;wait 4;show;touch;wait 1;show;touch;wait 1;show;touch;wait 1;show;" + Levels(1, 1) + "wait 5;show", folder));
@@ -266,7 +266,7 @@ namespace Facemania.Tests
 		}
 
 		[Fact]
-		public void Job12_Sharing()
+		public void Sharing()
 		{
 			string output = Game.Run("tap Play;wait 5;key A;key D;key A;key Q;key U;key I;key L;key L;wait 5;"
 				+ "tap Facebook;wait 1;tap Share;wait 2;tap Facebook;wait 1;show;tap Share;wait 2;show;tap OK;wait 1;"
@@ -291,7 +291,7 @@ namespace Facemania.Tests
 		}
 
 		[Fact]
-		public void Job13_Saving()
+		public void Saving()
 		{
 			string folder = Game.NewFolder();
 			string first = Game.Run("tap Options;wait 3;tap Languages;wait 1;tap Deutsch;wait 1;back;wait 1;back;wait 3;tap Play;wait 5;touch;wait 1;touch;wait 1;touch;wait 1;"
@@ -311,7 +311,7 @@ namespace Facemania.Tests
 		}
 
 		[Fact]
-		public void Job14_Sounds()
+		public void Sounds()
 		{
 			string output = Game.Run("tap Facebook;wait 1;tap Play;wait 5;tap ClearImage;wait 0.1;tap OK;tap RevealLetter;wait 0.1;tap OK;wait 3;"
 				+ "key D;key A;key Q;key U;key I;key L;key L;wait 1");

@@ -8,7 +8,7 @@ using Xunit;
 namespace Facemania.Tests
 {
 	/// <summary>
-	/// The rules of a level's word (issue 3), as GameplayController calls them.
+	/// The rules of a level's word, as GameplayController calls them.
 	/// </summary>
 	public class WordModelTests
 	{
